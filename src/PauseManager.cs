@@ -64,8 +64,7 @@ public class PauseManager : MonoBehaviour
     // Метод для возврата в главное меню
     public void ResumeToMenu()
     {
-        // Leaves Time.timeScale unchanged, so if called while paused the menu scene loads with
-        // time still stopped.
+        Time.timeScale = 1f; // Убираем паузу
         SceneManager.LoadScene("StartMenu"); // Загружаем сцену главного меню
     }
 }
