@@ -45,8 +45,8 @@ public static class Program
             case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
                 Host.Run(seconds);
                 return true;
-            case "press" when Enum.TryParse(arg, out KeyCode key) && key != KeyCode.None:
-                Input.Press(key);
+            case "press" when Enum.GetNames<KeyCode>().Contains(arg):
+                Input.Press(Enum.Parse<KeyCode>(arg));
                 Host.Frame();
                 return true;
             case "click" when arg != null:

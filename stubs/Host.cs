@@ -161,7 +161,7 @@ namespace UnityEngine
         public static float time => (float)Host.time;
     }
 
-    public enum KeyCode { None, Space, E, F, Escape, Mouse0 }
+    public enum KeyCode { Space, E, F, Escape, Mouse0 }
 
     public static class Input
     {

@@ -42,7 +42,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -60,7 +60,7 @@ namespace UnityEngine
         public void MovePosition(Vector2 position) => this.position = position;
 
         /// <summary>
-        /// Mass 1: the force is added to the velocity.
+        /// Mass 1: the impulse is added to the velocity.
         /// </summary>
         public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
     }
