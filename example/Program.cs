@@ -80,11 +80,13 @@ public static class Program
         yield return go.name + " " + go.transform.position;
         foreach (Component c in go.components)
         {
-            if (c is Animator a && a.state != null && a.state != a.states[0])
-                yield return "state " + a.state.name;
-            if (c is Animator animator)
-                foreach (string b in animator.bools.Where(b => b.Value).Select(b => b.Key))
+            if (c is Animator a)
+            {
+                if (a.state != null && a.state != a.states[0])
+                    yield return "state " + a.state.name;
+                foreach (string b in a.bools.Where(b => b.Value).Select(b => b.Key))
                     yield return b;
+            }
             if (c is SpriteRenderer s && s.color.a < 1)
                 yield return "alpha " + s.color.a.ToString(CultureInfo.InvariantCulture);
             if (c is TMP_Text t && t.text != "")

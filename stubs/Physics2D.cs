@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
 
@@ -19,8 +19,8 @@ namespace UnityEngine
             }
         }
 
-        internal virtual Vector2 min => transform.position;
-        internal virtual Vector2 max => transform.position;
+        internal abstract Vector2 min { get; }
+        internal abstract Vector2 max { get; }
 
         internal bool Overlaps(Collider2D other) =>
             min.x < other.max.x && other.min.x < max.x && min.y < other.max.y && other.min.y < max.y;
