@@ -109,12 +109,13 @@ public class EnemyChaseStealth : MonoBehaviour
     public void Attack()
     {
         Collider2D[] hitPlayers = Physics2D.OverlapCircleAll(attackPoint.position, range, playerLayer);
-        // For each hit collider, the player's parry window opens before the damage resolves.
+        // For the first hit collider, the player's parry window opens before the damage resolves.
         foreach (Collider2D player in hitPlayers)
         {
             canAttack = false;
             player.GetComponent<attackManager>().StartParryWindow();
             StartCoroutine(StopAndResumeMovement());
+            break;
         }
     }
 

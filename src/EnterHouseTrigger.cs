@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shows a door marker while something is in the trigger; pressing F fades out, moves the player to
+/// Shows a door marker while the player is in the trigger; pressing F fades out, moves the player to
 /// newPosition and fades in.
 /// </summary>
 public class EnterHouseTrigger : MonoBehaviour
@@ -18,10 +18,11 @@ public class EnterHouseTrigger : MonoBehaviour
     
 
     /// <summary>
-    /// Reacts to any collider, not only the player.
+    /// Reacts to the player only.
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
+        if (!other.CompareTag("Player")) return;
         MarkerAnim.SetBool("MarkerOn", true);
 
         doorOpen = true;
@@ -30,6 +31,7 @@ public class EnterHouseTrigger : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D other)
     {
+        if (!other.CompareTag("Player")) return;
         MarkerAnim.SetBool("MarkerOn", false);
 
         doorOpen = false;
@@ -55,9 +57,8 @@ public class EnterHouseTrigger : MonoBehaviour
     void Update()
     {
 
-        // Not checked against isFading, so pressing F again during the fade starts a second
-        // sequence.
-        if (doorOpen && Input.GetKeyDown(KeyCode.F))
+        // F again during the fade starts nothing.
+        if (doorOpen && !isFading && Input.GetKeyDown(KeyCode.F))
         {   
             StartCoroutine(FadeSequence());
         }

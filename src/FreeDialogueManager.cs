@@ -66,6 +66,8 @@ public class FreeDialogueManager : MonoBehaviour
         // Presses during typing are ignored, so a line can't be cut short.
         if (!isTyping)
         {
+            // Drops the pending auto-advance, so it can't skip the line that follows.
+            StopAllCoroutines();
             if (currentLineIndex < dialogueLines.Length - 1)
             {
                 currentLineIndex++;
@@ -145,10 +147,11 @@ public class FreeDialogueManager : MonoBehaviour
         {
             Debug.Log("Player exited dialogue zone.");
             playerInTrigger = false;
-            // Leaving the zone closes the dialogue but does not stop a coroutine that is still
-            // typing.
+            // Leaving the zone closes the dialogue and stops its typing and auto-advance.
             if (dialogueStarted)
             {
+                StopAllCoroutines();
+                isTyping = false;
                 EndDialogue();
             }
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Room transition that starts as soon as any collider enters.
+/// Room transition that starts as soon as the player enters.
 /// </summary>
 public class NextRoom : MonoBehaviour
 {
@@ -14,8 +14,11 @@ public class NextRoom : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Nothing filters by tag or by isFading, so every entry starts a new sequence.
-        StartCoroutine(FadeSequence());
+        // Only the player starts it, and not again while a sequence is running.
+        if (other.CompareTag("Player") && !isFading)
+        {
+            StartCoroutine(FadeSequence());
+        }
     }
     private void OnTriggerExit2D(Collider2D other)
     {

@@ -39,8 +39,8 @@ public class bossAttack : MonoBehaviour
         {
             Collider2D[] longHit = Physics2D.OverlapCircleAll(rangeAttackPoint.position, longRange, playerLayer);
             Debug.Log($"Found {longHit.Length} players in range");
-            // A player with several colliders on the layer matches more than once, but rangeAt is
-            // cleared after the first hit.
+            // A player with several colliders on the layer matches more than once; the first hit
+            // ends the loop.
             foreach (Collider2D player in longHit)
             {
                 if (player.CompareTag("Player"))
@@ -50,9 +50,12 @@ public class bossAttack : MonoBehaviour
                     Debug.Log("!!!!rangeAt = " + rangeAt.ToString());
                     rangeAt = false;
                     StartCoroutine(WaitTimeRangeAttack());
+                    break;
                 }
 
             }
+            // The dash is over once the boss has stopped, so a dash that missed hits no one later.
+            if (bossRb.velocity.x == 0) rangeAt = false;
         }
         Debug.Log("rangeAt = " + rangeAt.ToString());
     }
@@ -63,12 +66,13 @@ public class bossAttack : MonoBehaviour
     }
     public void Attack()
     {
-        // One damage coroutine starts per matching collider, so a player with two colliders on the
-        // layer is hit twice.
+        // One damage coroutine starts for the first matching collider, so a player with two
+        // colliders on the layer is hit once.
         Collider2D[] hitPlayers = Physics2D.OverlapCircleAll(attackPoint.position, range, playerLayer);
         foreach (Collider2D player in hitPlayers)
         {
             StartCoroutine(StopAndResumeMovement());
+            break;
         }
     }
 

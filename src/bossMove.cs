@@ -28,8 +28,8 @@ public class bossMove : StateMachineBehaviour
         lookAtPlayer.LookAtPlayer();
         // Only x is chased; the boss keeps its own y.
         Vector2 target = new Vector2(playerTransform.position.x, rb.position.y);
-        // Uses the fixed step as the time delta; at 0.02 s this is 0.01 units per call.
-        Vector2 newPos = Vector2.MoveTowards(rb.position, target, speed * Time.fixedDeltaTime);
+        // Scaled by the frame's time, so the boss walks 0.5 units a second.
+        Vector2 newPos = Vector2.MoveTowards(rb.position, target, speed * Time.deltaTime);
         rb.MovePosition(newPos);
         float distanceToPlayer = Vector2.Distance(playerTransform.position, rb.position);
         if (distanceToPlayer <= attackRange)

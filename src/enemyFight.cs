@@ -23,7 +23,7 @@ public class enemyFight : MonoBehaviour
     }
     public void TakeDamage(int damage)
     {
-        // isDead is never set true here, so this guard does not stop repeated hits or deaths.
+        // A dead enemy takes no more hits.
         if (isDead) return;
 
         currHealth -= damage;
@@ -37,6 +37,7 @@ public class enemyFight : MonoBehaviour
 
     public void Die()
     {   
+        isDead = true;
         anim.SetTrigger("isDead");
         StartCoroutine(DisableComponentsAfterAnimation());
         

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Cave door: pressing F inside any trigger fades out, moves the player and fades back in.
+/// Cave door: pressing F inside the trigger fades out, moves the player and fades back in.
 /// </summary>
 public class enterCave : MonoBehaviour
 {
@@ -15,12 +15,14 @@ public class enterCave : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Any collider opens the door, not only the player.
+        // Only the player opens the door.
+        if (!other.CompareTag("Player")) return;
         doorOpen = true;
         MarkerAnim.SetBool("MarkerOn", true);
     }
        private void OnTriggerExit2D(Collider2D other)
     {
+        if (!other.CompareTag("Player")) return;
         doorOpen = false;
         MarkerAnim.SetBool("MarkerOn", false);
     }
@@ -43,8 +45,8 @@ public class enterCave : MonoBehaviour
     }
     private void Update()
     {
-        // isFading is not checked, so pressing F again during a fade starts another sequence.
-        if (doorOpen == true && Input.GetKeyDown(KeyCode.F))
+        // F again during a fade starts nothing.
+        if (doorOpen == true && !isFading && Input.GetKeyDown(KeyCode.F))
         {
          StartCoroutine(FadeSequence());
         }

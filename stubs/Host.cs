@@ -85,6 +85,8 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
         internal static void Invoke(MonoBehaviour owner, string method, float delay) =>
             invokes.Add(new Routine { owner = owner, method = method, at = time + delay });
 
@@ -101,6 +103,8 @@ namespace UnityEngine
         {
             foreach (Routine r in routines.ToArray())
             {
+                if (!routines.Contains(r))
+                    continue; // stopped earlier in this pass
                 if (!r.owner.gameObject.activeInHierarchy)
                     routines.Remove(r);
                 else if (frame > r.frame && time >= r.at - 1e-4 && !Step(r))

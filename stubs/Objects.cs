@@ -88,6 +88,8 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 
+        public void StopAllCoroutines() => Host.StopCoroutines(this);
+
         public void Invoke(string method, float time) => Host.Invoke(this, method, time);
     }
 

@@ -92,6 +92,22 @@ public class BossTests
         Assert.Equal("Block", Play.State("Boss"));
     }
 
+    /// <summary>
+    /// The jump lands in the cutscene's trigger, which plays again: the boss waits and its dash stops short.
+    /// </summary>
+    [Fact]
+    public void ADashCutShortHitsNoOneLater()
+    {
+        WatchTheIntro();
+        Play.Until(() => BossDistance <= 4.3f, 10);
+        Play.Press(KeyCode.Space);
+        Play.Until(() => Play.State("Boss") == "rangeAttack", 2);
+        Play.Until(() => Play.State("Boss") == "wait", 1);
+        Play.WalkTo(Play.Position("Boss").x - 2.6f);
+        Host.Run(0.5f);
+        Assert.Equal(200, Fighter.currHealth);
+    }
+
     [Fact]
     public void TheBossDiesOnceAndItsCutsceneFreezesThePlayersHeightForThreeSeconds()
     {

@@ -121,8 +121,12 @@ public class VillageTests
 
         Play.Press(KeyCode.Space);
         Assert.True(panel.activeSelf);
-        Play.WalkTo(0);
+        Play.WalkTo(0.8f);
         Assert.False(panel.activeSelf);
+        Play.WalkTo(1.2f);
+        Play.Press(KeyCode.Space);
+        Host.Run(2.5f);
+        Assert.Equal("Здравствуй, путник!", Play.Get<TMPro.TMP_Text>("DialogueText").text);
     }
 
     [Fact]
@@ -141,9 +145,14 @@ public class VillageTests
         Assert.Equal(new Vector3(24, -21, 0), Play.Position("Player"));
 
         Play.WalkTo(27.2f);
-        Host.Run(2.1f);
+        Play.WalkTo(26.8f);
+        Host.Run(1);
+        Play.WalkTo(27.2f);
+        Host.Run(1);
         Assert.Equal(58.861f, Play.Position("Player").x, 3);
         Play.WalkTo(59.2f);
+        Host.Run(1);
+        Assert.Equal(59.2f, Play.Position("Player").x, 1);
         Play.Press(KeyCode.F);
         Host.Run(2.1f);
         Assert.Equal(new Vector3(7, 0.5f, 0), Play.Position("Player"));
