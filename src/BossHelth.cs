@@ -10,11 +10,11 @@ public class BossHelth : MonoBehaviour
     public GameObject boss;
     public Animator anim;
     public float bossHelth = 500;
-    private bool bossAlreadyDead;
+    private bool canDie;
     private void Start()
     {
-        // true here means "may still die"; Die sets it false, so the cutscene cannot replay.
-        bossAlreadyDead = true;
+        // Die sets it false, so the cutscene cannot replay.
+        canDie = true;
     }
     public void TakeDamage(int damage)
     {
@@ -23,7 +23,7 @@ public class BossHelth : MonoBehaviour
         // A blow that does not kill plays the block animation instead.
         if (bossHelth <= 0)
         {
-            if (bossAlreadyDead == true)
+            if (canDie == true)
             {
                 Die();
             }
@@ -38,7 +38,7 @@ public class BossHelth : MonoBehaviour
     {
         anim.SetBool("AlreadyDead", true);
         bossDeathCutScene.Play();
-        bossAlreadyDead = false;
+        canDie = false;
     }
 
     public void Block()

@@ -146,7 +146,7 @@ public class EnemyChase : MonoBehaviour
     public void SuccsesParry() {
         succsesParry = true;
     }
-    public void Follow()
+    public void StopFollow()
     {
         isChasing = false;
     }

@@ -149,7 +149,7 @@ public class EnemyChaseStealth : MonoBehaviour
     /// <summary>
     /// Stops chasing; the stun state calls this.
     /// </summary>
-    public void Follow()
+    public void StopFollow()
     {
         isChasing = false;
     }

@@ -18,7 +18,7 @@ public class EnemyStan : StateMachineBehaviour
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // Called every frame so the chase stays off for the whole stun.
-        enemyFollow.Follow();
+        enemyFollow.StopFollow();
     }
 
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

@@ -28,7 +28,7 @@ public class ObjectPositionSaver : MonoBehaviour
         }
         // Saving a snapshot switches RestartLvl into checkpoint mode, so later deaths restore
         // positions instead of reloading the scene.
-        noPoints.NoCheckPoints();
+        noPoints.CheckPointReached();
         Debug.Log("Positions saved!");
     }
 

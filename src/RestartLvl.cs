@@ -20,8 +20,8 @@ public class RestartLvl : MonoBehaviour
     public bossAttack bossWait;
    private void Start()
    {
-    // Starts true, meaning "no checkpoint reached yet"; NoCheckPoints flips it once positions are
-    // saved.
+    // Starts true, meaning "no checkpoint reached yet"; CheckPointReached flips it once positions
+    // are saved.
     checkpointsTrue = true;
     bossWait = FindObjectOfType<bossAttack>();
    }
@@ -63,7 +63,7 @@ public class RestartLvl : MonoBehaviour
         mainRun.ResetMove();
     }
 
-    public void NoCheckPoints()
+    public void CheckPointReached()
     {
         checkpointsTrue = false;
     }
