@@ -71,7 +71,7 @@ public class attackManager : MonoBehaviour
         // repeatedly while open.
         if (isParryWindowOpen && Input.GetKeyDown(KeyCode.E))
         {
-            cAttack();
+            CounterAttack();
             anim.SetTrigger("Stan");
         }
 
@@ -211,7 +211,7 @@ public void FrontAttack()
     /// Marks the parry on the single linked EnemyChase, then stuns every enemy and boss within the
     /// standing attack range.
     /// </summary>
-    public void cAttack()
+    public void CounterAttack()
     {
         enemyChase.SuccsesParry();
         Debug.Log("Парирование успешно!");
@@ -226,8 +226,8 @@ public void FrontAttack()
             }
         }
 
-        Collider2D[] bossKol = Physics2D.OverlapCircleAll(attackPoint.position, range, bossLayer);
-        foreach (Collider2D boss in bossKol)
+        Collider2D[] hitBoss = Physics2D.OverlapCircleAll(attackPoint.position, range, bossLayer);
+        foreach (Collider2D boss in hitBoss)
         {
             bossAttack bossScript = boss.GetComponent<bossAttack>();
 
